@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class NoDragScrollRect : ScrollRect
+{
+    public override void OnBeginDrag(PointerEventData eventData)
+    {
+    }
+
+    public override void OnDrag(PointerEventData eventData)
+    {
+    }
+
+    public override void OnEndDrag(PointerEventData eventData)
+    {
+        
+    }
+
+}

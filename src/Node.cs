@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Node : MonoBehaviour
+{
+    public int titleStateAt;
+    public float zoomAt;
+    public float speedTo;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OneDieAllDie : MonoBehaviour
+{
+    public bool oneDieAllDie;
+}
