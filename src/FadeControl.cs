@@ -267,6 +267,7 @@ public class FadeControl : MonoBehaviour
         else
         {
             //Unload the current scene and load the target scene
+            PlayerPrefs.SetInt("sceneCameFrom", GetActiveSceneBuildIndexNotStatistics());
             SceneManager.UnloadSceneAsync(GetActiveSceneBuildIndexNotStatistics());
             // The current scene unloads asynchronously while the target loads additively, so the
             // statistics scene stays loaded across the change.
