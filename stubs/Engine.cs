@@ -204,15 +204,16 @@ namespace UnityEngine
             }
         }
 
-        // Fields that Unity's serializer would fill are never null on a new component.
+        // Fields that Unity's serializer would fill are never null on a new component; strings are empty.
         internal static void FillSerialized(Component c)
         {
             foreach (FieldInfo f in SerializedFields(c.GetType()).Where(f => f.GetValue(c) == null))
             {
                 Type t = f.FieldType;
-                if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                if (t == typeof(string)) f.SetValue(c, "");
+                else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
-                else if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)) f.SetValue(c, Activator.CreateInstance(t));
+                else if (t.Assembly != typeof(object).Assembly && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)) f.SetValue(c, Activator.CreateInstance(t));
             }
         }
 

@@ -2,6 +2,7 @@
 // frame by frame on the engine stand-in with its own PlayerPrefs file.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
@@ -29,9 +30,13 @@ public abstract class Play : IDisposable
         return go.GetComponent<T>();
     }
 
-    protected static T Text<T>(string name, Transform parent = null) where T : Component
+    protected static T With<T>(string name, params Type[] others) where T : Component =>
+        new GameObject(name, others.Append(typeof(T)).ToArray()).GetComponent<T>();
+
+    /// <summary>A UI object with a text child, as buttons have.</summary>
+    protected static T Text<T>(string name, params Type[] others) where T : Component
     {
-        T component = Add<T>(name, parent);
+        T component = With<T>(name, others);
         Add<TMPro.TextMeshProUGUI>(name + " Text", component.transform);
         return component;
     }
