@@ -118,6 +118,7 @@ namespace UnityEngine
         public bool CompareTag(string tag) => this.tag == tag;
 
         public static GameObject Find(string name) => Engine.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.LiveObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
         public void SendMessage(string methodName, object value = null)
         {
