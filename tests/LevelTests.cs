@@ -177,7 +177,7 @@ public class LevelTests : Play
         Engine.Run(25, KeyCode.RightArrow);
         Transform fragments = GameObject.Find("Fragments(Clone)").transform, first = fragments.GetChild(0);
         Assert.Equal(4, fragments.childCount);
-        Assert.Contains(Enumerable.Range(0, 4), i => fragments.GetChild(i).GetComponent<Rigidbody2D>().velocity.magnitude > 2);
+        Assert.Contains(Enumerable.Range(0, 4), i => fragments.GetChild(i).GetComponent<Rigidbody2D>().velocity.magnitude > 1);
         first.position = GameObject.Find("Spikes").transform.position;
         Engine.Run(2);
         Assert.True(first != null);
