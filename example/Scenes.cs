@@ -92,7 +92,7 @@ public static class Scenes
         Button("Quit", () => { fade.SetExitToQuit(); fade.FadeOut(); });
     }
 
-    static void StatisticsManagerScene()
+    public static void StatisticsManagerScene()
     {
         StatisticsManager manager = new GameObject("Statistics Manager", typeof(StatisticsManager)).GetComponent<StatisticsManager>();
         Bind(manager.mobileToggle, KeyCode.M);

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -22,6 +21,9 @@ namespace UnityEngine
         static float fixedTime;
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
+        /// <summary>Exceptions that scripts threw; each is logged and the frame goes on, as in Unity.</summary>
+        public static readonly List<Exception> errors = new List<Exception>();
+
         /// <summary>True once Application.Quit has been called.</summary>
         public static bool quit { get; internal set; }
 
@@ -31,11 +33,10 @@ namespace UnityEngine
         /// <summary>An object outside every loaded scene, as a prefab asset is: never updated, never found.</summary>
         public static GameObject Prefab(string name, params Type[] components)
         {
-            SceneData was = building;
-            building = new SceneData();
-            GameObject prefab = new GameObject(name, components);
+            GameObject prefab = new GameObject(name);
+            prefab.rootScene?.roots.Remove(prefab);
             prefab.rootScene = null;
-            building = was;
+            foreach (Type type in components) prefab.AddComponent(type);
             return prefab;
         }
 
@@ -47,6 +48,7 @@ namespace UnityEngine
             persistent = new SceneData { name = "DontDestroyOnLoad", live = true };
             destroyQueue.Clear();
             sceneQueue.Clear();
+            errors.Clear();
             Physics2D.contacts.Clear();
             Input.NextFrame();
             Input.NextFrame();
@@ -85,7 +87,15 @@ namespace UnityEngine
             {
                 foreach (Coroutine c in mb.coroutines.ToList())
                 {
-                    if (mb.coroutines.Contains(c) && c.Ready && !c.Advance()) mb.coroutines.Remove(c);
+                    try
+                    {
+                        if (mb.coroutines.Contains(c) && c.Ready && !c.Advance()) mb.coroutines.Remove(c);
+                    }
+                    catch (Exception e)
+                    {
+                        mb.coroutines.Remove(c);
+                        Log(e);
+                    }
                 }
             }
             foreach (Animator animator in Live<Animator>().Where(a => a.isActiveAndEnabled)) animator.Tick();
@@ -200,8 +210,14 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                Log(e.InnerException);
             }
+        }
+
+        static void Log(Exception e)
+        {
+            errors.Add(e);
+            Debug.LogError(e);
         }
 
         // Fields that Unity's serializer would fill are never null on a new component; strings are empty.
@@ -250,15 +266,8 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map, Transform parent)
         {
-            SceneData was = building;
-            if (parent != null) building = new SceneData();
             GameObject copy = new GameObject(source.name) { tag = source.tag, layer = source.layer };
-            building = was;
-            if (parent != null)
-            {
-                copy.rootScene = null;
-                copy.transform.parent = parent;
-            }
+            if (parent != null) copy.transform.parent = parent;
             if (!source.activeSelf) copy.SetActive(false);
             copy.transform.local = source.transform.local;
             copy.transform.rotation = source.transform.rotation;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -21,7 +20,11 @@ public abstract class Play : IDisposable
         StatisticsManagerSceneLoader.statisticsManagerSceneLoaded = false;
     }
 
-    public void Dispose() => File.Delete(PlayerPrefs.path);
+    public void Dispose()
+    {
+        File.Delete(PlayerPrefs.path);
+        if (Engine.errors.Count > 0) throw Engine.errors[0];
+    }
 
     protected static T Add<T>(string name, Transform parent = null) where T : Component
     {
@@ -53,25 +56,8 @@ public abstract class Play : IDisposable
     protected static void Set(object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 
-    protected static InputAction Keys(InputAction action, params KeyCode[] keys)
-    {
-        if (keys.Length == 2) action.AddAxisBinding(keys[0], keys[1]);
-        else action.AddBinding(keys[0]);
-        return action;
-    }
-
-    /// <summary>The statistics scene, with the input actions bound as the game binds them.</summary>
-    protected static void StatisticsScene(Action more = null) => Engine.AddScene("Statistics Manager Scene", () =>
-    {
-        StatisticsManager manager = Add<StatisticsManager>("Statistics Manager");
-        Keys(manager.mobileToggle, KeyCode.M);
-        Keys(manager.horizontal, KeyCode.LeftArrow, KeyCode.RightArrow);
-        Keys(manager.vertical, KeyCode.DownArrow, KeyCode.UpArrow);
-        Keys(manager.b, KeyCode.B);
-        Keys(manager.a, KeyCode.A);
-        Keys(manager.start, KeyCode.Return);
-        more?.Invoke();
-    });
+    /// <summary>The example's statistics scene: the manager with its input actions, and the music.</summary>
+    protected static void StatisticsScene() => Engine.AddScene("Statistics Manager Scene", Scenes.StatisticsManagerScene);
 
     /// <summary>A scene whose first object loads the statistics scene, as every scene of the game does.</summary>
     protected static void GameScene(string name, Action build = null) => Engine.AddScene(name, () =>

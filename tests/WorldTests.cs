@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -64,42 +63,29 @@ public class WorldTests : Play
         Assert.InRange(Camera.main.transform.position.x, -0.5f, 0);
     }
 
-    static TrackLayer Layer(TrackLayer.EnableTrigger trigger, string scene) =>
-        new TrackLayer { enableTrigger = trigger, layerScenes = new List<string> { scene }, playerName = "Player" };
-
     [Fact]
     public void EachSceneGetsItsTrackAndLayersFollowSceneAndMagnetism()
     {
-        foreach (string scene in new[] { "Title Screen", "Chapter Select", "Level 1.1" }) GameScene(scene);
-        StatisticsScene(() =>
-        {
-            MusicManager music = Add<MusicManager>("Music Manager");
-            music.trackPrefab = Engine.Prefab("Track", typeof(TrackManager));
-            music.musicTracks.Add(new MusicTrack { trackName = "Menu", trackScenes = new List<string> { "Title Screen" },
-                trackLayers = new List<TrackLayer> { Layer(TrackLayer.EnableTrigger.Scene, "Title Screen"), Layer(TrackLayer.EnableTrigger.Scene, "Chapter Select") } });
-            music.musicTracks.Add(new MusicTrack { trackName = "Level", trackScenes = new List<string> { "Level 1.1" },
-                trackLayers = new List<TrackLayer> { Layer(TrackLayer.EnableTrigger.Magnetism, "") } });
-        });
+        Scenes.Register();
+        GameScene("Statistics");
         Begin("Title Screen", 4);
-        AudioSource[] Layers(string track) => GameObject.Find(track).GetComponents<AudioSource>();
-        Assert.Equal(new[] { 1f, 0f }, Layers("Menu").Select(s => s.volume));
-        Assert.True(Layers("Menu")[0].isPlaying && Layers("Menu")[0].loop);
-
-        Go("Chapter Select");
-        Assert.Equal(new[] { 0f, 1f }, Layers("Menu").Select(s => s.volume));
+        AudioSource melody = GameObject.Find("Menu Theme").GetComponent<AudioSource>();
+        Assert.True(melody.isPlaying && melody.loop && melody.volume == 1);
         PlayerPrefs.SetInt("settingMusic", 0);
         Engine.Run(1);
-        Assert.Equal(new[] { 0f, 0f }, Layers("Menu").Select(s => s.volume));
+        Assert.Equal(0, melody.volume);
 
         PlayerPrefs.SetInt("settingMusic", 1);
+        Go("Statistics");
+        Assert.True(melody != null && melody.volume == 0);
         Go("Level 1.1", 3);
-        Assert.Null(GameObject.Find("Menu"));
-        Assert.Equal(0f, Layers("Level")[0].volume);
-        PlayerMovement player = Add<PlayerMovement>("Player");
-        player.enabled = false;
-        player.magnetized = true;
-        Engine.Run(1);
-        Assert.Equal(1f, Layers("Level")[0].volume);
+        Assert.True(melody == null);
+        AudioSource[] layers = GameObject.Find("Chapter 1 Theme").GetComponents<AudioSource>();
+        Assert.Equal(new[] { 1f, 0f }, layers.Select(s => s.volume));
+        Engine.Run(60, KeyCode.RightArrow);
+        Engine.Run(1, KeyCode.X);
+        Engine.Run(3);
+        Assert.Equal(new[] { 1f, 1f }, layers.Select(s => s.volume));
     }
 
     [Fact]
