@@ -79,7 +79,7 @@ namespace UnityEngine
             bool wasActive = activeInHierarchy;
             active = value;
             if (!Live || wasActive == activeInHierarchy) return;
-            foreach (GameObject go in Engine.Tree(this).Where(g => g.active))
+            foreach (GameObject go in Engine.Tree(this).Where(g => !value || g.activeInHierarchy))
             {
                 foreach (Component c in go.components.ToList())
                 {

@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         internal static readonly List<(string name, Action build)> build = new List<(string, Action)>();
         internal static readonly List<SceneData> loaded = new List<SceneData>();
-        internal static SceneData persistent = new SceneData { name = "DontDestroyOnLoad", live = true };
+        internal static readonly SceneData persistent = new SceneData { name = "DontDestroyOnLoad", live = true };
         internal static SceneData building;
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly List<Action> sceneQueue = new List<Action>();
@@ -45,13 +45,14 @@ namespace UnityEngine
         {
             build.Clear();
             loaded.Clear();
-            persistent = new SceneData { name = "DontDestroyOnLoad", live = true };
+            persistent.roots.Clear();
             destroyQueue.Clear();
             sceneQueue.Clear();
             errors.Clear();
             Physics2D.contacts.Clear();
             Input.NextFrame();
             Input.NextFrame();
+            Input.mousePosition = Vector3.zero;
             Time.time = fixedTime = 0;
             frameCount = 0;
             quit = false;
