@@ -66,8 +66,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject() : this("New Game Object") { }
-
         internal SceneData Scene => transform.parent == null ? rootScene : transform.parent.gameObject.Scene;
         internal bool Live => Scene != null && Scene.live && !destroyed;
         public bool activeSelf => active;
@@ -159,8 +157,6 @@ namespace UnityEngine
             get => parentTransform == null ? local : parentTransform.position + local;
             set => local = parentTransform == null ? value : value - parentTransform.position;
         }
-
-        public Vector3 localPosition { get => local; set => local = value; }
 
         public Transform parent
         {
@@ -255,7 +251,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) => coroutines.RemoveAll(c => c.routine == routine);
-        public void StopCoroutine(Coroutine coroutine) => coroutines.Remove(coroutine);
     }
 
     public class YieldInstruction { }

@@ -175,7 +175,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => Set(name, value, false);
         public void SetTrigger(string name) => Set(name, true, true);
         public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
 
         void Set(string name, object value, bool trigger)
         {
