@@ -127,6 +127,9 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> LiveObjects() =>
             loaded.Append(persistent).Where(s => s.live).SelectMany(s => s.roots.ToList()).SelectMany(Tree);
 
+        static List<Component> ActiveComponents(GameObject root) =>
+            Tree(root).Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
+
         internal static IEnumerable<GameObject> Tree(GameObject root) =>
             new[] { root }.Concat(root.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
 
@@ -152,10 +155,7 @@ namespace UnityEngine
         static void DestroyNow(GameObject go)
         {
             if (go.destroyed) return;
-            if (go.Live && go.activeInHierarchy)
-            {
-                foreach (Component c in Tree(go).Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList()) c.Deactivate(true);
-            }
+            if (go.Live) foreach (Component c in ActiveComponents(go)) c.Deactivate(true);
             foreach (GameObject g in Tree(go)) g.destroyed = true;
             go.transform.parent?.children.Remove(go.transform);
             go.rootScene?.roots.Remove(go);
@@ -184,10 +184,7 @@ namespace UnityEngine
             try { build[buildIndex].build(); }
             finally { building = null; }
             scene.live = true;
-            foreach (GameObject go in scene.roots.ToList().SelectMany(Tree).Where(g => g.activeInHierarchy).ToList())
-            {
-                foreach (Component c in go.components.ToList()) c.Activate();
-            }
+            foreach (Component c in scene.roots.ToList().SelectMany(ActiveComponents).ToList()) c.Activate();
         }
 
         /// <summary>Calls a script's method by name, private ones too, as Unity's messages do.</summary>
@@ -258,10 +255,7 @@ namespace UnityEngine
             copy.name = source.name + "(Clone)";
             if (parent != null) copy.transform.parent = parent;
             if (position.HasValue) copy.transform.SetPositionAndRotation(position.Value, rotation.Value);
-            if (copy.Live && copy.activeInHierarchy)
-            {
-                foreach (Component c in Tree(copy).Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList()) c.Activate();
-            }
+            if (copy.Live) foreach (Component c in ActiveComponents(copy)) c.Activate();
             return (T)map[original];
         }
 
