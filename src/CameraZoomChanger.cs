@@ -71,10 +71,9 @@ public class CameraZoomChanger : MonoBehaviour
     void ScrollZoom()
     {
         // Each scroll step scales the target by 1 − delta × sensitivity, e.g. 0.1 on a size of 5
-        // gives 4.5. The clamp runs after smoothing, so the unclamped target can be used for one
-        // frame.
+        // gives 4.5. The clamp runs before smoothing, so the camera never eases past the limits.
         targetSize -= Input.mouseScrollDelta.y * sensitivity * targetSize;
-        Camera.main.orthographicSize = Mathf.SmoothStep(Camera.main.orthographicSize, targetSize, speed);
         targetSize = Mathf.Clamp(targetSize, startZoom * minMultiplier, startZoom * maxMultiplier);
+        Camera.main.orthographicSize = Mathf.SmoothStep(Camera.main.orthographicSize, targetSize, speed);
     }
 }

@@ -59,6 +59,7 @@ public class CollectibleDisplay : MonoBehaviour
 
     public string FormatAsTime(float timeInSeconds)
     {
+        timeInSeconds = Mathf.Round(timeInSeconds * 100) / 100;
         int minutes = (int)Mathf.Floor(timeInSeconds / 60);
         int seconds = (int)Mathf.Floor(timeInSeconds - (minutes * 60));
         string secondsToString = seconds.ToString();

@@ -150,6 +150,7 @@ public class PlayerPrefDisplay : MonoBehaviour
             return "--:--.--";
         }
 
+        timeInSeconds = Mathf.Round(timeInSeconds * 100) / 100;
         int minutes = (int)Mathf.Floor(timeInSeconds / 60);
         int seconds = (int)Mathf.Floor(timeInSeconds - (minutes * 60));
         string secondsToString = seconds.ToString();

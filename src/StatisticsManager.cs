@@ -172,7 +172,7 @@ public class StatisticsManager : MonoBehaviour
                 StartCoroutine (Konami());
             }
         } else {
-            StopCoroutine(Konami());
+            StopAllCoroutines();
             konamiRunning = false;
         }
     }

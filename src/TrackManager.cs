@@ -1,9 +1,10 @@
 /*
  * Plays one music track, made by MusicManager from its track prefab. Each of the track's layers
  * loops on an AudioSource of its own, and every frame a layer is heard (volume 1) or silenced
- * (volume 0): a Scene layer while the current non-statistics scene is one of its layerScenes, a
- * Magnetism layer while the player named playerName is magnetized. All are silent while
- * settingMusic is 0. The track outlives scene changes until MusicManager stops it.
+ * (volume 0): a Scene layer while the last scene in play that the track lists is one of its
+ * layerScenes, so a scene that no track lists keeps the mix it came with; a Magnetism layer while
+ * the player named playerName is magnetized. All are silent while settingMusic is 0. The track
+ * outlives scene changes until MusicManager stops it.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,6 +14,7 @@ public class TrackManager : MonoBehaviour
     public MusicTrack musicTrack;
 
     private List<AudioSource> layerSources = new List<AudioSource>();
+    private string sceneInPlay;
 
     void Awake()
     {
@@ -35,6 +37,12 @@ public class TrackManager : MonoBehaviour
 
     void Update()
     {
+        string scene = MusicManager.GetActiveSceneNotStatistics().name;
+        if (musicTrack.trackScenes.Contains(scene))
+        {
+            sceneInPlay = scene;
+        }
+
         for (int i = 0; i < layerSources.Count; i++)
         {
             layerSources[i].volume = LayerHeard(musicTrack.trackLayers[i]) ? 1 : 0;
@@ -50,7 +58,7 @@ public class TrackManager : MonoBehaviour
 
         if (layer.enableTrigger == TrackLayer.EnableTrigger.Scene)
         {
-            return layer.layerScenes.Contains(MusicManager.GetActiveSceneNotStatistics().name);
+            return layer.layerScenes.Contains(sceneInPlay);
         }
 
         GameObject player = GameObject.Find(layer.playerName);

@@ -250,7 +250,7 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopCoroutine(IEnumerator routine) => coroutines.RemoveAll(c => c.routine == routine);
+        public void StopAllCoroutines() => coroutines.Clear();
     }
 
     public class YieldInstruction { }

@@ -98,6 +98,7 @@ public class MenuTests : Play
         Assert.Equal(new[] { "1:15.50", "--:--.--", "4", "3", "--:--.--" },
             new[] { "Time 1", "Time 2", "Chapter", "Collectibles", "Best" }.Select(n => TextOf(n).text));
         Assert.Equal("0:09.05", new PlayerPrefDisplay().FormatAsTime(9.05f));
+        Assert.Equal(new[] { "1:02.00", "1:02.00" }, new[] { new PlayerPrefDisplay().FormatAsTime(61.999f), new CollectibleDisplay().FormatAsTime(61.999f) });
     }
 
     [Fact]

@@ -100,16 +100,15 @@ public class StatisticsTests : Play
         GameScene("Title Screen");
         GameScene("Chapter Select");
         StatisticsScene();
-        Begin("Title Screen");
-        foreach (KeyCode key in konami) Engine.Run(1, key);
+        Begin("Chapter Select");
+        void Type(int count) => konami.Take(count).ToList().ForEach(key => { Engine.Run(1, key); Engine.Run(1); });
+        Type(2);
+        Go("Title Screen");
+        Type(11);
         Assert.Equal(1, PlayerPrefs.GetInt("currentChapter"));
 
         Go("Chapter Select");
-        foreach (KeyCode key in konami.Take(10))
-        {
-            Engine.Run(1, key);
-            Engine.Run(1);
-        }
+        Type(10);
         Assert.Equal(1, PlayerPrefs.GetInt("currentChapter"));
         Engine.Run(1, KeyCode.Return);
         Assert.Equal(15, PlayerPrefs.GetInt("currentChapter"));

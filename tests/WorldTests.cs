@@ -47,7 +47,6 @@ public class WorldTests : Play
             Input.mouseScrollDelta = new Vector2(0, 3);
             Engine.Run(1);
         }
-        Engine.Run(1);
         Assert.Equal(2.5f, Camera.main.orthographicSize, 3);
 
         Input.mousePosition = new Vector3(960, 540);
@@ -71,13 +70,13 @@ public class WorldTests : Play
         Begin("Title Screen", 4);
         AudioSource melody = GameObject.Find("Menu Theme").GetComponent<AudioSource>();
         Assert.True(melody.isPlaying && melody.loop && melody.volume == 1);
+        Go("Statistics");
         PlayerPrefs.SetInt("settingMusic", 0);
         Engine.Run(1);
         Assert.Equal(0, melody.volume);
-
         PlayerPrefs.SetInt("settingMusic", 1);
-        Go("Statistics");
-        Assert.True(melody != null && melody.volume == 0);
+        Engine.Run(1);
+        Assert.Equal(1, melody.volume);
         Go("Level 1.1", 3);
         Assert.True(melody == null);
         AudioSource[] layers = GameObject.Find("Chapter 1 Theme").GetComponents<AudioSource>();
