@@ -88,7 +88,6 @@ public static class Scenes
     {
         FadeControl fade = Menu();
         Button("Play", () => { fade.SetExitToChapterSelect(); fade.FadeOut(); });
-        Button("Continue", () => { fade.SetExitToNewestChapter(); fade.FadeOut(); });
         Button("Quit", () => { fade.SetExitToQuit(); fade.FadeOut(); });
     }
 

@@ -109,7 +109,8 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if (a.gameObject == b.gameObject || a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) continue;
-                    if (Touching(a.bounds, b.bounds)) now.Add((a, b));
+                    // A contact keeps the order it was first found in, whatever order the hierarchy lists its colliders now.
+                    if (Touching(a.bounds, b.bounds)) now.Add(contacts.Contains((b, a)) ? (b, a) : (a, b));
                 }
             }
             foreach (var pair in now) Send(pair, contacts.Contains(pair) ? "Stay" : "Enter");

@@ -149,16 +149,17 @@ public class LevelTests : Play
         PlayerMovement player = null;
         GameScene("Level 1.1", () =>
         {
+            Transform players = new GameObject("Players").transform;
             GameObject lift = Box("Lift", new Vector2(0, -0.5f), new Vector2(4, 1), Scenes.MetalLayer, typeof(Rigidbody2D));
             (lift.tag, lift.GetComponent<Rigidbody2D>().bodyType) = ("Dynamic Object", RigidbodyType2D.Kinematic);
-            player = Scenes.Player(new GameObject("Players").transform, new Vector2(0, 0.5f), Scenes.LevelEnd(new Vector2(30, 0)));
+            player = Scenes.Player(players, new Vector2(0, 0.5f), Scenes.LevelEnd(new Vector2(30, 0)));
         });
         Begin("Level 1.1", 5);
         Transform lift = GameObject.Find("Lift").transform, holder = GameObject.Find("Players").transform;
         Assert.Equal(holder, player.transform.parent);
         Engine.Run(1, KeyCode.X);
         Engine.Run(2);
-        Assert.Equal(lift, player.transform.parent);
+        for (int i = 0; i < 10; i++, Engine.Run(1)) Assert.Equal(lift, player.transform.parent);
         lift.position = new Vector3(2, 3);
         Assert.Equal(new Vector3(2, 4), player.transform.position);
 
