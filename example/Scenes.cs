@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.InputSystem;
 using UnityEngine.UI;
 
 public static class Scenes
@@ -53,18 +52,6 @@ public static class Scenes
         return button;
     }
 
-    static InputAction Bind(InputAction action, KeyCode key)
-    {
-        action.AddBinding(key);
-        return action;
-    }
-
-    static InputAction Axis(InputAction action, KeyCode negative, KeyCode positive)
-    {
-        action.AddAxisBinding(negative, positive);
-        return action;
-    }
-
     /// <summary>The fade; its animations end by calling ToTarget, ToTitleScreen or ToCredits.</summary>
     static FadeControl Fade(Transform parent = null)
     {
@@ -94,12 +81,12 @@ public static class Scenes
     public static void StatisticsManagerScene()
     {
         StatisticsManager manager = new GameObject("Statistics Manager", typeof(StatisticsManager)).GetComponent<StatisticsManager>();
-        Bind(manager.mobileToggle, KeyCode.M);
-        Axis(manager.horizontal, KeyCode.LeftArrow, KeyCode.RightArrow);
-        Axis(manager.vertical, KeyCode.DownArrow, KeyCode.UpArrow);
-        Bind(manager.b, KeyCode.B);
-        Bind(manager.a, KeyCode.A);
-        Bind(manager.start, KeyCode.Return);
+        manager.mobileToggle.AddBinding(KeyCode.M);
+        manager.horizontal.AddAxisBinding(KeyCode.LeftArrow, KeyCode.RightArrow);
+        manager.vertical.AddAxisBinding(KeyCode.DownArrow, KeyCode.UpArrow);
+        manager.b.AddBinding(KeyCode.B);
+        manager.a.AddBinding(KeyCode.A);
+        manager.start.AddBinding(KeyCode.Return);
 
         MusicManager music = new GameObject("Music Manager", typeof(MusicManager)).GetComponent<MusicManager>();
         music.trackPrefab = Engine.Prefab("Track", typeof(TrackManager));
@@ -209,9 +196,9 @@ public static class Scenes
         player.ground = new LayerMask[] { 1 << GroundLayer, 1 << MetalLayer };
         (player.walkSpeed, player.jumpSpeed, player.groundCheckDistance, player.ceilingCheckDistance, player.ceilingIncrement) = (5, 10, 0.1f, 0.1f, 0.05f);
         player.horizontalAxis = "Horizontal";
-        Axis(player.horizontalMovement, KeyCode.LeftArrow, KeyCode.RightArrow);
-        Bind(player.jumpAction, KeyCode.Space);
-        Bind(player.magnetizeAction, KeyCode.X);
+        player.horizontalMovement.AddAxisBinding(KeyCode.LeftArrow, KeyCode.RightArrow);
+        player.jumpAction.AddBinding(KeyCode.Space);
+        player.magnetizeAction.AddBinding(KeyCode.X);
         player.levelEndController = levelEnd;
         player.magnetAnimationsObject = Object("Magnet Animations", position, go.transform, typeof(Animator));
         player.jumpSound = Object("Jump Sound", position, go.transform, typeof(AudioSource));
