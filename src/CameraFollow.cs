@@ -38,6 +38,7 @@ public class CameraFollow : MonoBehaviour
     private float startingSize;
     public float speed;
     private float percent = 1f;
+    private Vector3 velocity;
 
     // Start is called before the first frame update
     void Start()
@@ -105,14 +106,12 @@ public class CameraFollow : MonoBehaviour
             average /= objectsToFollow.Length;
             #endregion
 
-            //Takes the average of the objects positions and smooths towards it, starting from the rigidbody's velocity
-            Vector3 velocity = rb.velocity;
-            // Passing maxSpeed = Mathf.Infinity writes infinity into the field as well, so the
-            // smoothing speed is never capped.
-            transform.position = Vector3.SmoothDamp(transform.position, average, ref velocity, smoothTime, maxSpeed = Mathf.Infinity, Time.deltaTime);
+            //Takes the offset average of the objects positions and smooths towards it, keeping the velocity from frame to frame
+            // The smoothing speed is never capped; the maxSpeed field is left as set.
+            transform.position = Vector3.SmoothDamp(transform.position, new Vector3(average.x + XOffset, average.y + YOffset, ZOffset), ref velocity, smoothTime, Mathf.Infinity, Time.deltaTime);
 
             //Constraints to keep it within an area
-            transform.position = new Vector3(Mathf.Clamp(transform.position.x + XOffset, LeftLimit, RightLimit), Mathf.Clamp(transform.position.y + YOffset, LowerLimit, UpperLimit), ZOffset);
+            transform.position = new Vector3(Mathf.Clamp(transform.position.x, LeftLimit, RightLimit), Mathf.Clamp(transform.position.y, LowerLimit, UpperLimit), ZOffset);
         }
     }
 

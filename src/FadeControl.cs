@@ -57,7 +57,7 @@ public class FadeControl : MonoBehaviour
         animationObject.GetComponent<Animator>().SetInteger("fadeState", ((int)state));
         if (MusicManager.GetActiveSceneNotStatistics().name != "Chapter Select")
         {
-            if (SceneManager.GetSceneByBuildIndex(GetActiveSceneBuildIndexNotStatistics()).name.Substring(0, 7) == "Chapter")
+            if (SceneManager.GetSceneByBuildIndex(GetActiveSceneBuildIndexNotStatistics()).name.StartsWith("Chapter"))
             {
                 if (Input.GetKeyDown(KeyCode.N))
                 {

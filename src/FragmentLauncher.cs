@@ -28,6 +28,7 @@ public class FragmentLauncher : MonoBehaviour
 
     private void Start()
     {
+        startingPos = transform.position;
         OnFragmentLaunch();
     }
 
@@ -45,7 +46,7 @@ public class FragmentLauncher : MonoBehaviour
         {
             Rigidbody2D tempFrag = transform.GetChild(i).GetComponent<Rigidbody2D>();
             float ringAngle = Random.Range(0.0f, 2 * Mathf.PI);
-            tempFrag.transform.position = Mathf.Lerp(0.5f, 3.0f, Random.Range(0f, 1f)) * new Vector2(Mathf.Cos(ringAngle), Mathf.Sin(ringAngle));
+            tempFrag.transform.position = (Vector2)transform.position + Mathf.Lerp(0.5f, spawnRadius, Random.Range(0f, 1f)) * new Vector2(Mathf.Cos(ringAngle), Mathf.Sin(ringAngle));
         }
     }
 
@@ -66,16 +67,7 @@ public class FragmentLauncher : MonoBehaviour
         }
         else if(state == SynthesisState.forming)
         {
-            for (int i = 0; i < transform.childCount; i++)
-            {
-                Rigidbody2D tempFrag = transform.GetChild(i).GetComponent<Rigidbody2D>();
-                tempFrag.bodyType = RigidbodyType2D.Dynamic;
-                tempFrag.velocity = new Vector2(Mathf.Lerp(xDirectionMin, xDirectionMax, Random.value), Mathf.Lerp(yDirectionMin, yDirectionMax, Random.value)).normalized * Mathf.Lerp(speedMax, speedMin, Random.value);
-            }
-            for (int i = 0; i < transform.childCount; i++)
-            {
-                StartCoroutine(Despawn(transform.GetChild(i)));
-            }
+            OnReconstruction();
         }
     }
 

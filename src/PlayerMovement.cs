@@ -272,12 +272,12 @@ public class PlayerMovement : MonoBehaviour
     void Magnetism()
     {
         //Toggle magnet
-        if (!unableToMagnetize && virtualButtonMagnet && metalInteraction.IsTouchingMetal())
+        if (!unableToMagnetize && virtualButtonMagnet && metalInteraction.isTouchingMetal)
         {
             magnetized = !magnetized;
         }
 
-        if(!metalInteraction.IsTouchingMetal())
+        if(!metalInteraction.isTouchingMetal)
         {
             magnetized = false;
         }

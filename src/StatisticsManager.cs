@@ -201,7 +201,7 @@ public class StatisticsManager : MonoBehaviour
             SetTimeBack();
         }
 
-        if (sceneName.Substring(0,7) == "Chapter"
+        if (sceneName.StartsWith("Chapter")
             && sceneName != "Chapter Select"){
 
             // For a name such as "Chapter 2 ...", index 8 holds the digit right after "Chapter ",
@@ -215,9 +215,9 @@ public class StatisticsManager : MonoBehaviour
             
         
 
-            // After chapter 2 this sets currentChapter to 3 and currentLevel to "Level 3.1"; after
-            // chapter 5 the value "Level 6.1" is replaced with "Coming Soon".
-            UnlockChapter(ch + 1);
+            // After chapter 2 this raises currentChapter to 3 (never lowering it) and sets currentLevel
+            // to "Level 3.1"; after chapter 5 the value "Level 6.1" is replaced with "Coming Soon".
+            UnlockChapter(Mathf.Max(ch + 1, PlayerPrefs.GetInt("currentChapter")));
             PlayerPrefs.SetString("currentLevel", "Level " + (ch + 1) + ".1");
 
             if (PlayerPrefs.GetString("currentLevel") == "Level 6.1") {
@@ -229,7 +229,7 @@ public class StatisticsManager : MonoBehaviour
 
         // Every level scene records itself as the current level, including ones already handled
         // above.
-        if (sceneName.Substring(0,5) == "Level") {
+        if (sceneName.StartsWith("Level")) {
             PlayerPrefs.SetString("currentLevel", sceneName);
         }
 

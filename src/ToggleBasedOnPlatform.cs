@@ -62,10 +62,10 @@ public class ToggleBasedOnPlatform : MonoBehaviour
                     
                 
 
-                        // [0..5] takes the first five characters, so "Level 2.1" passes; with
+                        // A name that starts with "Level", such as "Level 2.1", passes; with
                         // enableInLevelsOnly set, a menu scene keeps the child at
                         // !enableOnPlatform even on mobile.
-                        if (MusicManager.GetActiveSceneNotStatistics().name[0..(5-0)] != "Level"
+                        if (!MusicManager.GetActiveSceneNotStatistics().name.StartsWith("Level")
                         && enableInLevelsOnly) {
                             transform.GetChild(0).gameObject.SetActive(!enableOnPlatform);
 

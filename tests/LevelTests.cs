@@ -102,8 +102,6 @@ public class LevelTests : Play
     public void TheMagnetSticksToMetalUntilPressedAgainOrContactIsLost()
     {
         PlayerMovement player = EnterLevel();
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
         Engine.Run(60, KeyCode.RightArrow);
         Engine.Run(1, KeyCode.X);
         Engine.Run(2);
@@ -118,8 +116,9 @@ public class LevelTests : Play
         Engine.Run(2);
         Assert.False(player.magnetized);
         Assert.Equal((1f, 1f), (player.body.gravityScale, player.body.mass));
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
         Engine.Run(1, KeyCode.X);
-        Engine.Run(2);
         GameObject.Find("Metal Block").transform.position = new Vector3(30, 0.75f);
         Engine.Run(2);
         Assert.False(player.magnetized);
@@ -196,6 +195,14 @@ public class LevelTests : Play
         Assert.True(player.transform.position.x > 0);
         Engine.Run(150);
         Assert.True(fragments == null);
+
+        FragmentLauncher launcher = player.fragmentObject.GetComponent<FragmentLauncher>();
+        (launcher.state, launcher.spawnRadius) = (FragmentLauncher.SynthesisState.forming, 1);
+        Transform formed = UnityEngine.Object.Instantiate(player.fragmentObject, new Vector3(5, 3), Quaternion.identity).transform;
+        Engine.Run(30);
+        Assert.All(Enumerable.Range(0, 4), i => Assert.InRange(Vector2.Distance(formed.GetChild(i).position, formed.position), 0.5f, 1.01f));
+        formed.GetComponent<FragmentLauncher>().ResetFragments();
+        Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(new Vector3(5, 3), formed.GetChild(i).position));
     }
 
     [Fact]
@@ -317,8 +324,9 @@ public class LevelTests : Play
         Engine.Run(60);
         Assert.Equal(5, camera.orthographicSize, 2);
         player.transform.position = new Vector3(2.5f, 0.5f);
+        camera.GetComponent<CameraFollow>().XOffset = 1;
         Engine.Run(400);
-        Assert.Equal((2.48f, 2f, -10f), ((float)Math.Round(camera.transform.position.x, 2), camera.transform.position.y, camera.transform.position.z));
+        Assert.Equal((3.5f, 2f, -10f), ((float)Math.Round(camera.transform.position.x, 2), camera.transform.position.y, camera.transform.position.z));
         player.transform.position = new Vector3(-2, 0.5f);
         Engine.Run(100);
         Assert.Equal(0, camera.transform.position.x, 3);

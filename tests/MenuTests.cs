@@ -172,8 +172,9 @@ public class MenuTests : Play
     public void MobileControlsShowOnlyOnPhonesInMobileModeInLevels()
     {
         Application.platform = RuntimePlatform.Android;
-        foreach (string scene in new[] { "Title Screen", "Level 1.1" }) GameScene(scene, () =>
+        foreach (string scene in new[] { "Title Screen", "Level 1.1", "Menu" }) GameScene(scene, () =>
         {
+            Add<FadeControl>("Fade").animationObject = Add<Animator>("Fade Animation").gameObject;
             ToggleBasedOnPlatform controls = Add<ToggleBasedOnPlatform>("Controls");
             (controls.platforms, controls.enableOnPlatform) = (new List<RuntimePlatform> { RuntimePlatform.Android }, true);
             new GameObject("Buttons").transform.parent = controls.transform;
@@ -181,6 +182,8 @@ public class MenuTests : Play
         StatisticsScene();
         Begin("Title Screen");
         GameObject buttons() => GameObject.Find("Controls").transform.GetChild(0).gameObject;
+        Assert.False(buttons().activeSelf);
+        Go("Menu");
         Assert.False(buttons().activeSelf);
 
         Go("Level 1.1");

@@ -71,6 +71,8 @@ public class StatisticsTests : Play
         Go("Chapter 5 Complete");
         Assert.Equal("Coming Soon", PlayerPrefs.GetString("currentLevel"));
         Assert.Equal(6, PlayerPrefs.GetInt("currentChapter"));
+        Go("Chapter 1 Complete");
+        Assert.Equal(6, PlayerPrefs.GetInt("currentChapter"));
     }
 
     [Fact]
