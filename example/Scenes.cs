@@ -144,9 +144,8 @@ public static class Scenes
         Transform players = new GameObject("Players", typeof(OneDieAllDie)).transform;
         PlayerMovement player = Player(players, new Vector2(0, 0.5f), end);
 
-        GameObject camera = Object("Main Camera", new Vector2(0, 0), null, typeof(Camera), typeof(Rigidbody2D), typeof(CameraFollow));
+        GameObject camera = Object("Main Camera", new Vector2(0, 0), null, typeof(Camera), typeof(CameraFollow));
         camera.tag = "MainCamera";
-        camera.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         CameraFollow follow = camera.GetComponent<CameraFollow>();
         follow.objectsToFollow = new[] { player.gameObject };
         (follow.LeftLimit, follow.RightLimit, follow.LowerLimit, follow.UpperLimit) = (0, 10, 2, 6);
