@@ -65,7 +65,7 @@ public class PlayerPrefDisplay : MonoBehaviour
         {
             if(Input.GetKeyDown(KeyCode.T))
             {
-                if(SceneManager.GetSceneByBuildIndex(usefulMethods.GASBINS()).name[0] == 'L')
+                if(SceneManager.GetSceneByBuildIndex(usefulMethods.GetActiveSceneBuildIndexNotStatistics()).name[0] == 'L')
                 {
                     timeShown = !timeShown;
                 }
@@ -75,7 +75,7 @@ public class PlayerPrefDisplay : MonoBehaviour
 
             textOutputted.text = FormatAsTime(currentTime);
 
-            if (timeShown && SceneManager.GetSceneByBuildIndex(usefulMethods.GASBINS()).name[0] == 'L')
+            if (timeShown && SceneManager.GetSceneByBuildIndex(usefulMethods.GetActiveSceneBuildIndexNotStatistics()).name[0] == 'L')
             {
                 percentToEndTime += (1 / 0.3f) * Time.deltaTime;
             }

@@ -1,9 +1,9 @@
 /*
  * Keeps the game's saved progress and settings in PlayerPrefs, and times each chapter run. Awake
  * writes defaults for missing keys and sets the mobile flag from the platform. Every frame,
- * ChapterListener reads the scene returned by GASBINS: a "Level N.1" scene starts the timer, a
- * chapter scene ends it, records a best time and unlocks the next chapter, and the title screen
- * resets it. While the Chapter Select scene is active, the Konami coroutine waits for a fixed
+ * ChapterListener reads the scene returned by GetActiveSceneBuildIndexNotStatistics: a "Level N.1"
+ * scene starts the timer, a chapter scene ends it, records a best time and unlocks the next
+ * chapter, and the title screen resets it. While the Chapter Select scene is active, the Konami coroutine waits for a fixed
  * button sequence and then writes 15 to currentChapter.
  */
 using System.Collections;
@@ -183,7 +183,7 @@ public class StatisticsManager : MonoBehaviour
     /// </summary>
     public void ChapterListener() {
 
-        string sceneName = SceneManager.GetSceneByBuildIndex(GASBINS()).name;
+        string sceneName = SceneManager.GetSceneByBuildIndex(GetActiveSceneBuildIndexNotStatistics()).name;
 
         // A nine-character name such as "Level 3.1" has '1' at index 8, so only the first level of
         // each chapter starts the timer.
@@ -348,8 +348,7 @@ public class StatisticsManager : MonoBehaviour
     /// Returns the build index of the first loaded scene not named "Statistics Manager Scene", or 0
     /// when every loaded scene has that name.
     /// </summary>
-    public int GASBINS() {
-        //Gets Active Scenes in Build Index Not Statistics
+    public int GetActiveSceneBuildIndexNotStatistics() {
         
             for (int i = 0; i < SceneManager.sceneCount; i++) {
                 if (SceneManager.GetSceneAt(i).name != "Statistics Manager Scene") {

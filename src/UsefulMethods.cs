@@ -25,7 +25,7 @@ public class UsefulMethods
         return Mathf.Round(value * Mathf.Pow(10, roundToPlace)) / Mathf.Pow(10, roundToPlace);
     }
 
-    public int GASBINS()
+    public int GetActiveSceneBuildIndexNotStatistics()
     {
         for (int i = 0; i < SceneManager.sceneCount; i++)
         {

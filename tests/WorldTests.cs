@@ -100,7 +100,7 @@ public class WorldTests : Play
         UsefulMethods methods = new UsefulMethods();
         Assert.Equal(new Vector2(5, 1), methods.GetCorner(GameObject.Find("Box").GetComponent<BoxCollider2D>(), 1, -1));
         Assert.Equal(3.14f, methods.RoundToPlace(3.14159f, 2));
-        Assert.Equal(0, methods.GASBINS());
+        Assert.Equal(0, methods.GetActiveSceneBuildIndexNotStatistics());
         Assert.Equal("0.14.0.5.2", BuildConstants.version);
         Assert.Equal(BuildConstants.Platform.iOS, BuildConstants.platform);
     }
