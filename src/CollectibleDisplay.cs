@@ -52,7 +52,7 @@ public class CollectibleDisplay : MonoBehaviour
             }
             else if (typeOfPlayerPref == TypeOfPref.stringOfText)
             {
-                textOutputted.text = PlayerPrefs.GetString(playerPref).ToString();
+                textOutputted.text = PlayerPrefs.GetString(playerPref);
             }
         }
     }

@@ -104,7 +104,7 @@ public class PlayerPrefDisplay : MonoBehaviour
             else
             {
                 //This code will break if you set your m_refreshTime to 0, which makes no sense.
-                m_lastFramerate = (float)m_frameCounter / m_timeCounter;
+                m_lastFramerate = m_frameCounter / m_timeCounter;
                 m_frameCounter = 0;
                 m_timeCounter = 0.0f;
             }
@@ -138,7 +138,7 @@ public class PlayerPrefDisplay : MonoBehaviour
             }
             else if (typeOfPlayerPref == TypeOfPref.stringOfText)
             {
-                textOutputted.text = PlayerPrefs.GetString(playerPref).ToString();
+                textOutputted.text = PlayerPrefs.GetString(playerPref);
             }
         }
     }

@@ -289,7 +289,7 @@ public class StatisticsManager : MonoBehaviour
         print("Set PlayerPref \"finalTime\" to " + finalTime);
 
         if (finalTime < PlayerPrefs.GetFloat("ch" + chapter + "time")) {
-            PlayerPrefs.SetFloat("" + "ch" + chapter + "time", finalTime);
+            PlayerPrefs.SetFloat("ch" + chapter + "time", finalTime);
             print("Set PlayerPref \"ch" + chapter + "time\" to \"" + finalTime + "\"");
         } else {
             print("Did not set PlayerPref \"ch" + chapter + "time\" to \"" + finalTime + "\" because it was greater than the old time: \"" +  PlayerPrefs.GetFloat("ch" + chapter + "time") + "\"");
