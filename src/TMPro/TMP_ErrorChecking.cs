@@ -67,14 +67,14 @@ namespace TMPro
 
                         case 1:
                         if (i == length)
-                            text = text += ch;
+                            text += ch;
 
                             pos = 2;
                         break;
 
                         case 2:
                         if (i == length)
-                            text = text += ch;
+                            text += ch;
 
                             pos = 3;
                         break;
@@ -83,7 +83,7 @@ namespace TMPro
                         // With "(12" the length is 3, so "3) " is appended to give "(123) " and
                         // the caret moves to 6.
                         if (i == length)
-                            text = text += ch + ") ";
+                            text += ch + ") ";
 
                             pos = 6;
                         break;
@@ -92,28 +92,28 @@ namespace TMPro
                         // Cases 4, 5 and 9 add a missing separator before the digit when the text
                         // has only part of it.
                         if (i == length)
-                            text = text += ") " + ch;
+                            text += ") " + ch;
 
                             pos = 7;
                         break;
 
                         case 5:
                         if (i == length)
-                            text = text += " " + ch;
+                            text += " " + ch;
 
                             pos = 7;
                         break;
 
                         case 6:
                         if (i == length)
-                            text = text += ch;
+                            text += ch;
 
                             pos = 7;
                         break;
 
                         case 7:
                         if (i == length)
-                            text = text += ch;
+                            text += ch;
 
                             pos = 8;
                         break;
@@ -122,35 +122,35 @@ namespace TMPro
                             // After "(123) 45" the length is 8, so "6-" is appended and the caret
                             // moves to 10.
                             if (i == length)
-                                text = text += ch + "-";
+                                text += ch + "-";
 
                             pos = 10;
                             break;
 
                         case 9:
                             if (i == length)
-                                text = text += "-" + ch;
+                                text += "-" + ch;
 
                             pos = 11;
                             break;
 
                         case 10:
                             if (i == length)
-                                text = text += ch;
+                                text += ch;
 
                             pos = 11;
                             break;
 
                         case 11:
                             if (i == length)
-                                text = text += ch;
+                                text += ch;
 
                             pos = 12;
                             break;
 
                         case 12:
                             if (i == length)
-                                text = text += ch;
+                                text += ch;
 
                             pos = 13;
                             break;
@@ -159,7 +159,7 @@ namespace TMPro
                         // as it is while ch is still returned.
                         case 13:
                             if (i == length)
-                                text = text += ch;
+                                text += ch;
 
                             pos = 14;
                             break;
