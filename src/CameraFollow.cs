@@ -127,15 +127,13 @@ public class CameraFollow : MonoBehaviour
 
         float diag = Mathf.Sqrt(Mathf.Pow(height, 2) + Mathf.Pow(width, 2));
 
-        float startDiag = Mathf.Sqrt(Mathf.Pow(height, 2) + Mathf.Pow(width, 2));
-
         foreach (GameObject pointOne in objectsToFollow)
         {
             foreach (GameObject pointTwo in objectsToFollow)
             {
                 currentDistance = Vector2.Distance(pointOne.transform.position, pointTwo.transform.position);
 
-                if (currentDistance > startDiag)
+                if (currentDistance > diag)
                 {
                     largestDistance = currentDistance;
                     print("hrof");

@@ -175,7 +175,6 @@ public class PlayerPrefDisplay : MonoBehaviour
 
     public string FormatAsCollectible(string rawPlayerPref)
     {
-        string stringToReturn;
         int collectiblesGetAmount = 0;
         
         foreach(char item in rawPlayerPref)
@@ -186,8 +185,7 @@ public class PlayerPrefDisplay : MonoBehaviour
             }
         }
 
-        stringToReturn = collectiblesGetAmount.ToString();
-        return stringToReturn;
+        return collectiblesGetAmount.ToString();
     }
  
     public enum TypeOfPref {integer, floatingPoint, stringOfText};

@@ -10,13 +10,9 @@ public class UsefulMethods
     public Vector2 GetCorner(BoxCollider2D boxCollider2D, float horizontal, float vertical)
     {
         //These lines get the 4 corners of the collider
-        Vector2 returnVal;
-
         // Values of -1 or 1 pick an edge on that axis and 0 picks the centre, e.g. (1, -1) gives
         // bottom-right.
-        returnVal = new Vector2(boxCollider2D.bounds.center.x + horizontal * boxCollider2D.bounds.extents.x, boxCollider2D.bounds.center.y + vertical * boxCollider2D.bounds.extents.y);
-
-        return returnVal;
+        return new Vector2(boxCollider2D.bounds.center.x + horizontal * boxCollider2D.bounds.extents.x, boxCollider2D.bounds.center.y + vertical * boxCollider2D.bounds.extents.y);
     }
 
     public float RoundToPlace(float value, int roundToPlace)
