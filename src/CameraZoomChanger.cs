@@ -35,23 +35,23 @@ public class CameraZoomChanger : MonoBehaviour
     private Vector3 difference;
     private Vector2 shrinking;
     private Vector3 startPos;
-    private bool zooming = false;
+    private bool glidingBack = false;
 
     void ClickDrag()
     {
-        // After R is pressed, zooming stays true, and each frame moves 10% of the remaining way to
+        // After R is pressed, glidingBack stays true, and each frame moves 10% of the remaining way to
         // startPos until it is within 0.5 on x and 0.2 on y.
-        if (Input.GetKeyDown(KeyCode.R) || zooming == true)
+        if (Input.GetKeyDown(KeyCode.R) || glidingBack == true)
 		{
             transform.position = Vector3.Lerp(transform.position, startPos, 0.1f);
 
             if (Mathf.Abs(transform.position.x - startPos.x) <= 0.5f && Mathf.Abs(transform.position.y - startPos.y) <= 0.2f)
             {
-                zooming = false;
+                glidingBack = false;
             }
             else
             {
-                zooming = true;
+                glidingBack = true;
             }
 		}
         else if (Input.GetMouseButtonDown(1))

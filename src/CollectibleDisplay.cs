@@ -68,14 +68,14 @@ public class CollectibleDisplay : MonoBehaviour
             secondsToString = "0" + seconds.ToString();
         }
 
-        int milliseconds = Mathf.RoundToInt(((timeInSeconds - (minutes * 60) - seconds) * 100));
-        string millisecondsToString = milliseconds.ToString();
-        if(millisecondsToString.Length != 2) 
+        int hundredths = Mathf.RoundToInt(((timeInSeconds - (minutes * 60) - seconds) * 100));
+        string hundredthsToString = hundredths.ToString();
+        if(hundredthsToString.Length != 2) 
         {
-            millisecondsToString = "0" + millisecondsToString;
+            hundredthsToString = "0" + hundredthsToString;
         }
         
-        return minutes.ToString() + ":" + secondsToString + "." + millisecondsToString;
+        return minutes.ToString() + ":" + secondsToString + "." + hundredthsToString;
     }
  
     public enum TypeOfPref {integer, floatingPoint, stringOfText};

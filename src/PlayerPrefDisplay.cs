@@ -159,18 +159,18 @@ public class PlayerPrefDisplay : MonoBehaviour
             secondsToString = "0" + seconds.ToString();
         }
 
-        int milliseconds = Mathf.RoundToInt(((timeInSeconds - (minutes * 60) - seconds) * 100));
-        string millisecondsToString = milliseconds.ToString();
-        if(millisecondsToString.Length == 1) 
+        int hundredths = Mathf.RoundToInt(((timeInSeconds - (minutes * 60) - seconds) * 100));
+        string hundredthsToString = hundredths.ToString();
+        if(hundredthsToString.Length == 1) 
         {
-            millisecondsToString = "0" + millisecondsToString;
+            hundredthsToString = "0" + hundredthsToString;
         }
-        else if(millisecondsToString.Length == 3) 
+        else if(hundredthsToString.Length == 3) 
         {
-            millisecondsToString = "00";
+            hundredthsToString = "00";
         }
         
-        return minutes.ToString() + ":" + secondsToString + "." + millisecondsToString;
+        return minutes.ToString() + ":" + secondsToString + "." + hundredthsToString;
     }
 
     public string FormatAsCollectible(string rawPlayerPref)
