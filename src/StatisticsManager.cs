@@ -3,8 +3,8 @@
  * writes defaults for missing keys and sets the mobile flag from the platform. Every frame,
  * ChapterListener reads the scene returned by GetActiveSceneBuildIndexNotStatistics: a "Level N.1"
  * scene starts the timer, a chapter scene ends it, records a best time and unlocks the next
- * chapter, and the title screen resets it. While the Chapter Select scene is active, the Konami coroutine waits for a fixed
- * button sequence and then writes 15 to currentChapter.
+ * chapter, and the title screen resets it. While the Chapter Select scene is active, the Konami
+ * coroutine waits for a fixed button sequence and then writes 15 to currentChapter.
  */
 using System.Collections;
 using System.Collections.Generic;
