@@ -39,8 +39,8 @@ public class CameraZoomChanger : MonoBehaviour
 
     void ClickDrag()
     {
-        // After R is pressed, glidingBack stays true, and each frame moves 10% of the remaining way to
-        // startPos until it is within 0.5 on x and 0.2 on y.
+        // After R is pressed, glidingBack stays true, and each frame moves 10% of the remaining way
+        // to startPos until it is within 0.5 on x and 0.2 on y.
         if (Input.GetKeyDown(KeyCode.R) || glidingBack == true)
 		{
             transform.position = Vector3.Lerp(transform.position, startPos, 0.1f);
